@@ -41,7 +41,7 @@ namespace ChapterMaster
         {
             // For example, NextNumber 7 gives "...\temp00007.png". From 100000 on the number
             // simply gets more digits.
-            string filepath = GetOrCreateAppDataFolder() + "\\temp" + NextNumber.ToString("00000") + ".png";
+            string filepath = Path.Combine(GetOrCreateAppDataFolder(), "temp" + NextNumber.ToString("00000") + ".png");
             NextNumber++;
             return filepath;
         }

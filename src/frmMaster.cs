@@ -141,6 +141,14 @@ namespace ChapterMaster {
 			}
 		}
 
+		private void frm_Load(object sender, EventArgs e)
+		{
+			this.player = new WMPLib.WindowsMediaPlayer();
+			this.player.PlayStateChange += this.Player_PlayStateChange;
+			this.player.MediaError += this.Player_MediaError;
+			if (Globals.MyOptions.CheckForUpdates) this.CheckNewVersion(false);
+		}
+
 		private void frm_Activated(object sender, EventArgs e)
 		{
 			// Activated fires every time the window gains focus. DoneIt makes the options load,
@@ -148,7 +156,7 @@ namespace ChapterMaster {
 			if (!this.DoneIt) {
 				this.DoneIt = true;
 				this.AllowDrop = true;
-				Globals.MyOptions = Options.Load(Application.StartupPath  + "\\Options.xml");
+				Globals.MyOptions = Options.Load(Path.Combine(Application.StartupPath, "Options.xml"));
 				this.picPause.Image = this.imagesSmall.Images[3];
 				this.nudInterval.Value = (decimal)Globals.MyOptions.DefaultInterval;
 				if (Registration.IsRegistered()) {
@@ -416,7 +424,7 @@ namespace ChapterMaster {
 									// The cover is saved as a PNG next to the export file. Any
 									// earlier copy is deleted first, so Save does not meet an
 									// existing file.
-									string artname = Globals.ExtractPath(filename) + @"\" + Globals.SafeFileName(fn) + "_cover.png";
+									string artname = Path.Combine(Globals.ExtractPath(filename), Globals.SafeFileName(fn) + "_cover.png");
 									try {
 										if (System.IO.File.Exists(artname)) {
 											System.IO.File.Delete(artname);
@@ -451,7 +459,7 @@ namespace ChapterMaster {
                                                 // overwriting what is there. The chapter then points
                                                 // at the copy, so the text file and the chapter
                                                 // agree on the path.
-                                                string imgpath = Globals.ExtractPath(filename) + @"\" + Globals.ExtractFilename(ci.ImagePath);
+                                                string imgpath = Path.Combine(Globals.ExtractPath(filename), Globals.ExtractFilename(ci.ImagePath));
                                                 if (ci.ImagePath != imgpath)
                                                     System.IO.File.Copy(ci.ImagePath, imgpath, true);
                                                 ci.SourceImagePath = imgpath;
@@ -535,9 +543,9 @@ namespace ChapterMaster {
 					// Files that are not .m4b get a destination beside them with the same name and
 					// a .m4b extension. An .m4b's destination is left as it is.
 					if (Globals.ExtractExtension(this.AAC.SourcePath) != "m4b") {
-						this.AAC.DestPath = Globals.ExtractPath(this.AAC.SourcePath) + @"\" + Globals.ExtractFilename(this.AAC.SourcePath, false) + ".m4b";
+						this.AAC.DestPath = Path.Combine(Globals.ExtractPath(this.AAC.SourcePath), Globals.ExtractFilename(this.AAC.SourcePath, false) + ".m4b");
 					}
-					this.AAC.SetDefaultImage(Application.StartupPath + @"\default.png");
+					this.AAC.SetDefaultImage(Path.Combine(Application.StartupPath, "default.png"));
 					FM.SetMessage("Processed AAC, preparing audio");
 					FM.SetFormText("Preparing audio");
 					this.AACunitsPerSecond = this.AAC.GetMovieTimeUnitsPerSecond();
@@ -792,7 +800,7 @@ namespace ChapterMaster {
 				try {
 					aactime = this.AAC.ConvertTextTimeToMovieTime(chaptime);
 				} catch { }
-				int Left = this.progTimeline.Left + SafeConvertToInt32(this.AACtimeToRatio(aactime) * this.GetPixelsPerPercentagePoint());
+				int Left = this.progTimeline.Left + SafeConvertToInt32(this.AACtimeToPercentage(aactime) * this.GetPixelsPerPercentagePoint());
 				while (Left + TimeMark.StandardWidth >= this.progTimeline.Left + this.progTimeline.Width) {
 					Left--;
 				}
@@ -837,6 +845,7 @@ namespace ChapterMaster {
 
 		private void AAC_ReportError (string message)
 		{
+			Globals.AddToLog(message);
 			MessageBox.Show(message, "ChapterMaster");
 		}
 
@@ -896,7 +905,7 @@ namespace ChapterMaster {
 			// The original is renamed only when saving would overwrite it. The source then points
 			// at the renamed copy, so the save can read from it while it writes the original name.
 			if (this.AAC.SourcePath == this.AAC.DestPath) {
-				string origfile = Globals.ExtractPath(this.AAC.SourcePath) + @"\" + prefix + Globals.ExtractFilename(this.AAC.SourcePath);
+				string origfile = Path.Combine(Globals.ExtractPath(this.AAC.SourcePath), prefix + Globals.ExtractFilename(this.AAC.SourcePath));
 				try {
 					if (File.Exists(origfile))
 						File.Delete(origfile);
@@ -1994,6 +2003,7 @@ namespace ChapterMaster {
             }
             this.progTimeline.Value = this.AACtimeToPercentage(aactime);
 			this.SetCurrentTime(aactime);
+			this.player.controls.currentPosition = this.AACtimeToSeconds(aactime);
 		}
 
 		private void InsertMarkAtPlayTime() {
@@ -2120,7 +2130,7 @@ namespace ChapterMaster {
 		private void frm_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			Globals.SaveLog();
-			Globals.MyOptions.Save(Application.StartupPath + @"\Options.xml");
+			Globals.MyOptions.Save(Path.Combine(Application.StartupPath, "Options.xml"));
 		}
 
 		private void picMinimize_Click(object sender, EventArgs e)

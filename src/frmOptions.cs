@@ -241,7 +241,7 @@ namespace ChapterMaster
             Globals.MyOptions.Debugging = tempOptions.Debugging;
             Globals.MyOptions.ImageSize = tempOptions.ImageSize;
             Globals.MyOptions.CheckForUpdates = tempOptions.CheckForUpdates;
-            Globals.MyOptions.Save(Application.StartupPath + @"\Options.xml");
+            Globals.MyOptions.Save(System.IO.Path.Combine(Application.StartupPath, "Options.xml"));
 
             DialogResult = DialogResult.OK;
         }

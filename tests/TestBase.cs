@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ChapterMaster.Tests
+{
+    /// <summary>
+    /// Each test gets its own folder with copies of the test audio, an app-data folder of its own,
+    /// and Options.xml beside the program with the automatic update check off.
+    /// </summary>
+    public abstract class TestBase : IDisposable
+    {
+        protected readonly string Dir = Path.Combine(Path.GetTempPath(), "cmtest-" + Guid.NewGuid().ToString("N"));
+
+        static TestBase()
+        {
+            File.WriteAllText(Path.Combine(Application.StartupPath, "Options.xml"),
+                "<?xml version=\"1.0\"?><Options><CheckForUpdates>false</CheckForUpdates></Options>");
+        }
+
+        protected TestBase()
+        {
+            Directory.CreateDirectory(Dir);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Dir, "config"));
+            Globals.MyOptions = Options.Load(Path.Combine(Application.StartupPath, "Options.xml"));
+            foreach (string f in Directory.GetFiles(Path.Combine(Application.StartupPath, "data"))) File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+            try { Directory.Delete(Dir, true); } catch { }
+        }
+
+        protected string DataFile(string name) => Path.Combine(Dir, name);
+
+        /// <summary>Calls a private method of the program, as its own event wiring would.</summary>
+        protected static object Call(object target, string method, params object[] args)
+        {
+            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(x => x.Name == method && x.GetParameters().Length == args.Length
+                    && x.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok));
+            try { return m.Invoke(target, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        protected static T Get<T>(object target, string field)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return (T)f.GetValue(target);
+            }
+            throw new MissingFieldException(field);
+        }
+
+        /// <summary>Shows the main window with these files on its command line, as Program.Main does.</summary>
+        protected static frmMaster OpenMaster(params string[] files)
+        {
+            var master = new frmMaster(files);
+            master.Show();
+            Pump(100);
+            if (!Get<bool>(master, "DoneIt")) Call(master, "frm_Activated", master, EventArgs.Empty);
+            Pump(100);
+            return master;
+        }
+
+        protected static void Pump(int milliseconds)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            do
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(5);
+            } while (clock.ElapsedMilliseconds < milliseconds);
+        }
+
+        protected static Control Find(Control parent, string name) => parent.Controls.Find(name, true).First();
+
+        /// <summary>
+        /// Answers the modal dialogs that open, in turn, from a timer on the test's own thread.
+        /// Each answer gets the dialog and may fill and close it.
+        /// </summary>
+        protected static Answers Answer(params Action<Form>[] answers) => new Answers(answers);
+
+        protected sealed class Answers : IDisposable
+        {
+            private readonly Queue<Action<Form>> queue;
+            private readonly HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            private readonly Timer timer = new Timer { Interval = 100 };
+            public readonly List<string> Seen = new List<string>();
+
+            public Answers(Action<Form>[] answers)
+            {
+                queue = new Queue<Action<Form>>(answers);
+                timer.Tick += Tick;
+                timer.Start();
+            }
+
+            public int Left => queue.Count;
+
+            private void Tick(object sender, EventArgs e)
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal && !seen.Contains(x));
+                if (f == null) return;
+                seen.Add(f);
+                Seen.Add(Text(f));
+                if (queue.Count == 0) return;
+                timer.Stop();
+                try { queue.Dequeue()(f); }
+                finally { if (queue.Count > 0) timer.Start(); }
+            }
+
+            public void Dispose() => timer.Dispose();
+        }
+
+        /// <summary>The text a dialog or message box shows.</summary>
+        protected static string Text(Form f)
+        {
+            FieldInfo msg = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            return msg != null ? (string)msg.GetValue(f) : string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
+        }
+
+        /// <summary>Clicks the dialog's button with that text.</summary>
+        protected static void Click(Form f, string text)
+        {
+            Button b = All(f).OfType<Button>().First(x => x.Text.Replace("&", "") == text);
+            b.PerformClick();
+        }
+
+        protected static Action<Form> Press(string text) => f => Click(f, text);
+
+        private static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+    }
+}
