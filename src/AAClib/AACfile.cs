@@ -414,9 +414,8 @@ namespace AAClib
                 Func<long, bool, byte[]> buildMoov = (mdatStart, co64) =>
                     Moov(mdatStart, co64, chunkSizes, audioBytes, texts, textTimes, pictures, pictureTimes, pictureSize);
                 int mdatHeader = big ? 16 : 8;
-                long moovSize = buildMoov(0, false).Length;
-                bool co64Needed = ftyp.Length + moovSize + mdatHeader + payload > uint.MaxValue;
-                byte[] moov = buildMoov(ftyp.Length + buildMoov(0, co64Needed).Length + mdatHeader, co64Needed);
+                bool co64 = ftyp.Length + buildMoov(0, false).Length + mdatHeader + payload > uint.MaxValue;
+                byte[] moov = buildMoov(ftyp.Length + buildMoov(0, co64).Length + mdatHeader, co64);
 
                 using (FileStream src = File.OpenRead(SourcePath))
                 using (FileStream dst = File.Create(temp))
@@ -481,8 +480,8 @@ namespace AAClib
         }
 
         /// <summary>
-        /// One JPEG a picture change: the default picture from zero (or the first chapter's, when
-        /// there is no default) and then each chapter that has a picture.
+        /// One JPEG a chapter that has a picture, each lasting to the next; before the first of them
+        /// the default picture (or, without one, that first picture) fills from zero.
         /// </summary>
         private List<byte[]> PictureSamples(List<ChapterInfo> chapters, out List<long> times, out Size size)
         {
@@ -498,7 +497,6 @@ namespace AAClib
                     paths.Add(File.Exists(myDefaultImage) ? myDefaultImage : chap.ImagePath);
                     times.Add(0);
                 }
-                if (paths.Count > 0 && paths[paths.Count - 1] == chap.ImagePath) continue;
                 paths.Add(chap.ImagePath);
                 times.Add(chap.StartTimeInUnits);
             }
