@@ -12,28 +12,31 @@ namespace ChapterMaster.Tests
 {
     /// <summary>
     /// Each test gets its own folder with copies of the test audio, an app-data folder of its own,
-    /// and Options.xml beside the program with the automatic update check off.
+    /// and Options.xml beside the program with the automatic update check off and that folder as
+    /// the last one opened.
     /// </summary>
     public abstract class TestBase : IDisposable
     {
         protected readonly string Dir = Path.Combine(Path.GetTempPath(), "cmtest-" + Guid.NewGuid().ToString("N"));
 
-        static TestBase()
-        {
-            File.WriteAllText(Path.Combine(Application.StartupPath, "Options.xml"),
-                "<?xml version=\"1.0\"?><Options><CheckForUpdates>false</CheckForUpdates></Options>");
-        }
-
         protected TestBase()
         {
             Directory.CreateDirectory(Dir);
+            File.WriteAllText(Path.Combine(Application.StartupPath, "Options.xml"), "<?xml version=\"1.0\"?><Options><CheckForUpdates>false</CheckForUpdates>" +
+                "<LastOpenAudioPath>" + Dir + "</LastOpenAudioPath><LastOpenImagePath>" + Dir + "</LastOpenImagePath></Options>");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Dir, "config"));
             Globals.MyOptions = Options.Load(Path.Combine(Application.StartupPath, "Options.xml"));
             foreach (string f in Directory.GetFiles(Path.Combine(Application.StartupPath, "data"))) File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
         }
 
+        /// <summary>
+        /// Dialogs the program closed but did not dispose are finalized while their owner still
+        /// lives; Mono's finalizer fails on a form whose owner is already gone.
+        /// </summary>
         public void Dispose()
         {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
             try { Directory.Delete(Dir, true); } catch { }
         }
@@ -93,18 +96,29 @@ namespace ChapterMaster.Tests
         {
             private readonly Queue<Action<Form>> queue;
             private readonly HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
-            private readonly Timer timer = new Timer { Interval = 100 };
+            private readonly Timer timer;
+            private Exception error;
             public readonly List<string> Seen = new List<string>();
 
             public Answers(Action<Form>[] answers)
             {
                 queue = new Queue<Action<Form>>(answers);
-                timer.Tick += Tick;
-                timer.Start();
+                timer = StartTimer();
             }
 
-            public int Left => queue.Count;
+            private Timer StartTimer()
+            {
+                var t = new Timer { Interval = 100 };
+                t.Tick += Tick;
+                t.Start();
+                return t;
+            }
 
+            /// <summary>
+            /// A timer does not tick again inside its own Tick, so while an answer runs a second
+            /// timer answers the dialogs it opens. A failing answer cancels its dialog and fails
+            /// the test afterwards.
+            /// </summary>
             private void Tick(object sender, EventArgs e)
             {
                 Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal && !seen.Contains(x));
@@ -112,12 +126,24 @@ namespace ChapterMaster.Tests
                 seen.Add(f);
                 Seen.Add(Text(f));
                 if (queue.Count == 0) return;
-                timer.Stop();
-                try { queue.Dequeue()(f); }
-                finally { if (queue.Count > 0) timer.Start(); }
+                using (StartTimer())
+                {
+                    try { queue.Dequeue()(f); }
+                    catch (Exception ex)
+                    {
+                        error = error ?? ex;
+                        f.DialogResult = DialogResult.Cancel;
+                    }
+                }
             }
 
-            public void Dispose() => timer.Dispose();
+            public void Dispose()
+            {
+                timer.Dispose();
+                foreach (Form f in seen) if (!f.Visible && f.GetType().Assembly == typeof(frmMaster).Assembly) f.Dispose();
+                if (error != null) throw new Exception("An answer failed: " + error.Message, error);
+                Assert.True(queue.Count == 0, queue.Count + " dialogs did not show; seen: " + string.Join(" | ", Seen));
+            }
         }
 
         /// <summary>The text a dialog or message box shows.</summary>
@@ -135,6 +161,33 @@ namespace ChapterMaster.Tests
         }
 
         protected static Action<Form> Press(string text) => f => Click(f, text);
+
+        /// <summary>Types the file names into an open or save dialog and accepts it.</summary>
+        protected static Action<Form> ChooseFiles(params string[] paths) => f =>
+        {
+            ComboBox name = All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+            name.Text = paths.Length == 1 ? paths[0] : string.Join(" ", paths.Select(p => "\"" + Path.GetFileName(p) + "\""));
+            if (paths.Length > 1) Directory.SetCurrentDirectory(Path.GetDirectoryName(paths[0]));
+            Button accept = All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save");
+            accept.PerformClick();
+        };
+
+        protected static void SeekTo(frmMaster master, double fraction)
+        {
+            var timeline = Get<ContinuousBar>(master, "progTimeline");
+            Call(master, "progTimeline_MouseClick", timeline, new MouseEventArgs(MouseButtons.Left, 1, (int)(timeline.Width * fraction), 5, 0));
+        }
+
+        protected static void Key(frmMaster master, Keys keys) => Call(master, "frm_KeyDown", master, new KeyEventArgs(keys));
+
+        protected static void Drop(frmMaster master, params string[] files)
+        {
+            var data = new DataObject(DataFormats.FileDrop, files);
+            Call(master, "frm_DragDrop", master, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+        }
+
+        protected static List<string> Chapters(frmMaster master) =>
+            Get<ListBox>(master, "lstTimeLabels").Items.Cast<TimeMark>().Select(m => m.ToString()).ToList();
 
         private static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
     }
