@@ -15,13 +15,6 @@ namespace ChapterMaster.Tests
             Click(f, Find(f, "butOK").Text);
         };
 
-        private static void Select(frmMaster master, params int[] rows)
-        {
-            ListBox list = Get<ListBox>(master, "lstTimeLabels");
-            list.ClearSelected();
-            foreach (int r in rows) list.SetSelected(r, true);
-        }
-
         private static double PlayTime(frmMaster master) => Get<WMPLib.WindowsMediaPlayer>(master, "player").controls.currentPosition;
 
         [Fact]
@@ -107,14 +100,14 @@ namespace ChapterMaster.Tests
         {
             frmMaster master = OpenMaster(DataFile("long.m4a"));
             Globals.MyOptions.AddRegularPrefix = "Part";
-            Get<NumericUpDown>(master, "nudInterval").Value = 0.1m;
+            Get<NumericUpDown>(master, "nudInterval").Value = 0.5m;
             Select(master, 0);
             Call(master, "butAppend_Click", master, EventArgs.Empty);
-            Assert.Equal(new[] { "00:00:00.0  Start", "00:00:06.0  - Part 01", "00:00:12.0  - Part 02", "00:00:18.0  - Part 03", "00:00:24.0  - Part 04", "00:00:30.0  - Part 05" }, Chapters(master));
+            Assert.Equal(new[] { "00:00:00.0  Start", "00:00:30.0  - Part 01", "00:01:00.0  - Part 02", "00:01:30.0  - Part 03", "00:02:00.0  - Part 04" }, Chapters(master));
             Get<NumericUpDown>(master, "nudInterval").Value = 0.25m;
             Call(master, "butAddRegular_Click", master, EventArgs.Empty);
-            Assert.Equal("00:00:15.0  Part 02", Chapters(master)[3]);
-            Assert.Equal(7, Chapters(master).Count);
+            Assert.Equal(new[] { "00:00:00.0  Start", "00:00:15.0  Part 02", "00:00:30.0  - Part 01", "00:00:45.0  Part 04", "00:01:00.0  - Part 02",
+                "00:01:15.0  Part 06", "00:01:30.0  - Part 03", "00:01:45.0  Part 08", "00:02:00.0  - Part 04" }, Chapters(master));
         }
 
         [Fact]

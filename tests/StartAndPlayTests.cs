@@ -18,9 +18,7 @@ namespace ChapterMaster.Tests
             {
                 frmMaster master = Application.OpenForms.OfType<frmMaster>().FirstOrDefault(f => f.Visible);
                 if (master == null) return;
-                // Xvfb has no window manager to activate the window, so its Activated handler
-                // is run as activation would run it: that opens the command line's files.
-                if (!Get<bool>(master, "DoneIt")) Call(master, "frm_Activated", master, EventArgs.Empty);
+                if (!Get<bool>(master, "DoneIt")) Activate(master);
                 if (Get<Label>(master, "labTitle").Text == "" && ++ticks < 50) return;
                 timer.Stop();
                 title = master.Text;

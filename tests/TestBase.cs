@@ -69,10 +69,17 @@ namespace ChapterMaster.Tests
             var master = new frmMaster(files);
             master.Show();
             Pump(100);
-            if (!Get<bool>(master, "DoneIt")) Call(master, "frm_Activated", master, EventArgs.Empty);
+            Activate(master);
             Pump(100);
             return master;
         }
+
+        /// <summary>
+        /// Raises Activated as a window manager would when the window gets the focus; Xvfb has
+        /// none, and the forms do their first-time setup there.
+        /// </summary>
+        protected static void Activate(Form f) =>
+            typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { EventArgs.Empty });
 
         protected static void Pump(int milliseconds)
         {
@@ -126,6 +133,7 @@ namespace ChapterMaster.Tests
                 seen.Add(f);
                 Seen.Add(Text(f));
                 if (queue.Count == 0) return;
+                if (f.GetType().Assembly == typeof(frmMaster).Assembly) Activate(f);
                 using (StartTimer())
                 {
                     try { queue.Dequeue()(f); }
@@ -165,6 +173,8 @@ namespace ChapterMaster.Tests
         /// <summary>Types the file names into an open or save dialog and accepts it.</summary>
         protected static Action<Form> ChooseFiles(params string[] paths) => f =>
         {
+            // Mono fills the file list on another thread; accepting before it is done can hang.
+            Pump(500);
             ComboBox name = All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
             name.Text = paths.Length == 1 ? paths[0] : string.Join(" ", paths.Select(p => "\"" + Path.GetFileName(p) + "\""));
             if (paths.Length > 1) Directory.SetCurrentDirectory(Path.GetDirectoryName(paths[0]));
@@ -176,6 +186,13 @@ namespace ChapterMaster.Tests
         {
             var timeline = Get<ContinuousBar>(master, "progTimeline");
             Call(master, "progTimeline_MouseClick", timeline, new MouseEventArgs(MouseButtons.Left, 1, (int)(timeline.Width * fraction), 5, 0));
+        }
+
+        protected static void Select(frmMaster master, params int[] rows)
+        {
+            ListBox list = Get<ListBox>(master, "lstTimeLabels");
+            list.ClearSelected();
+            foreach (int r in rows) list.SetSelected(r, true);
         }
 
         protected static void Key(frmMaster master, Keys keys) => Call(master, "frm_KeyDown", master, new KeyEventArgs(keys));
