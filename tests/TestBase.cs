@@ -145,6 +145,13 @@ namespace ChapterMaster.Tests
                 }
             }
 
+            /// <summary>Pumps messages until every dialog was answered, or the time is up.</summary>
+            public void Wait(int milliseconds)
+            {
+                var clock = System.Diagnostics.Stopwatch.StartNew();
+                while (queue.Count > 0 && clock.ElapsedMilliseconds < milliseconds) Pump(50);
+            }
+
             public void Dispose()
             {
                 timer.Dispose();
