@@ -184,7 +184,6 @@ namespace ChapterMaster.Tests
             Pump(500);
             ComboBox name = All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
             name.Text = paths.Length == 1 ? paths[0] : string.Join(" ", paths.Select(p => "\"" + Path.GetFileName(p) + "\""));
-            if (paths.Length > 1) Directory.SetCurrentDirectory(Path.GetDirectoryName(paths[0]));
             Button accept = All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save");
             accept.PerformClick();
         };
