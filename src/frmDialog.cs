@@ -22,10 +22,6 @@ namespace ChapterMaster
         private FormWindowState lastState = FormWindowState.Normal;
         protected Label labHeader;
 
-        public frmDialog()
-        {
-        }
-
         protected frmDialog(string header, int width, int height)
         {
             this.SuspendLayout();

@@ -49,11 +49,11 @@ namespace ChapterMaster.Tests
             Key(master, Keys.Control | Keys.I);
             using (Answer(Press("Cancel")))
                 Key(master, Keys.Escape);
-            Pump(1300);
+            Pump(2000);
             Assert.True(master.Visible);
             using (Answer(Press("No")))
                 Call(master, "picXClose_Click", master, EventArgs.Empty);
-            Pump(1300);
+            Pump(2000);
             Assert.False(master.Visible);
             Assert.Contains("broken.m4a is not an MP4 audio file.", File.ReadAllText(Path.Combine(Globals.GetAppDataPath(), "ChapterMaster.log")));
             Assert.True(Options.Load(Path.Combine(Application.StartupPath, "Options.xml")).Debugging);

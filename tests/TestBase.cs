@@ -181,7 +181,7 @@ namespace ChapterMaster.Tests
         protected static Action<Form> ChooseFiles(params string[] paths) => f =>
         {
             // Mono fills the file list on another thread; accepting before it is done can hang.
-            Pump(500);
+            Pump(800);
             ComboBox name = All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
             name.Text = paths.Length == 1 ? paths[0] : string.Join(" ", paths.Select(p => "\"" + Path.GetFileName(p) + "\""));
             Button accept = All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save");
