@@ -38,7 +38,8 @@ namespace ChapterMaster
 
         public static string ExtractFilename(string path, bool withExtension)
         {
-            string name = (path ?? "").Substring((path ?? "").LastIndexOfAny(Separators) + 1);
+            path = path ?? "";
+            string name = path.Substring(path.LastIndexOfAny(Separators) + 1);
             int dot = name.LastIndexOf('.');
             return withExtension || dot <= 0 ? name : name.Substring(0, dot);
         }

@@ -75,8 +75,9 @@ namespace ChapterMaster
                         aac.DestPath = Path.Combine(Globals.ExtractPath(aac.SourcePath), Globals.ExtractFilename(aac.SourcePath, false) + ".m4b");
                     TimeSpan interval = TimeSpan.FromMinutes(Globals.MyOptions.DefaultInterval);
                     TimeSpan last = aac.GetMovieDurationAsTimeSpan() - new TimeSpan(0, 0, 5);
-                    for (int i = 1; interval > TimeSpan.Zero && TimeSpan.FromTicks(interval.Ticks * (i - 1)) < last; i++)
-                        aac.AddChapterStop(TimeSpan.FromTicks(interval.Ticks * (i - 1)), Globals.MyOptions.AddRegularPrefix + " " + i.ToString("00"));
+                    TimeSpan time = TimeSpan.Zero;
+                    for (int i = 1; interval > TimeSpan.Zero && time < last; i++, time += interval)
+                        aac.AddChapterStop(time, Globals.MyOptions.AddRegularPrefix + " " + i.ToString("00"));
                     if (aac.SourcePath == aac.DestPath)
                     {
                         string origfile = Path.Combine(Globals.ExtractPath(aac.SourcePath), "~" + Globals.ExtractFilename(aac.SourcePath));

@@ -399,9 +399,8 @@ namespace AAClib
             string temp = DestPath + ".saving";
             try
             {
-                var sorted = new List<ChapterInfo>(myChapters);
-                List<byte[]> texts = ChapterSamples(sorted, out List<long> textTimes);
-                List<byte[]> pictures = PictureSamples(sorted, out List<long> pictureTimes, out Size pictureSize);
+                List<byte[]> texts = ChapterSamples(myChapters, out List<long> textTimes);
+                List<byte[]> pictures = PictureSamples(myChapters, out List<long> pictureTimes, out Size pictureSize);
                 List<long> chunkSizes = myAudio.ChunkSizes();
                 long audioBytes = 0;
                 chunkSizes.ForEach(s => audioBytes += s);
