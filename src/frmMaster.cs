@@ -1147,6 +1147,9 @@ namespace ChapterMaster {
 				this.Controls.Add(mark.MarkLabel);
 				this.MarkList.Sort();
 				this.ReloadListBox();
+			} else {
+				// A stop already at that time took the new title.
+				this.ReloadListBox();
 			}
 		}
 

@@ -71,13 +71,13 @@ namespace ChapterMaster.Tests
         }
 
         [Fact]
-        public void AddChapterStopRefusesATakenTimeAndATimePastTheEnd()
+        public void AddChapterStopRetitlesATakenTimeAndRefusesATimePastTheEnd()
         {
             AACfile aac = Read(DataFile("book.m4a"));
-            Assert.False(aac.AddChapterStop(TimeSpan.FromSeconds(4), "Again"));
             Assert.False(aac.AddChapterStop(TimeSpan.FromSeconds(12.5), "Too late"));
             Assert.False(aac.NeedsSave);
-            Assert.Equal(3, aac.GetChapters().Count);
+            Assert.False(aac.AddChapterStop(TimeSpan.FromSeconds(4), "Again"));
+            Assert.Equal(new[] { "Opening", "Again", "Ending" }, aac.GetChapters().Select(c => c.Text));
             Assert.True(aac.AddChapterStop(TimeSpan.FromSeconds(12), "At the end"));
             Assert.True(aac.NeedsSave);
         }

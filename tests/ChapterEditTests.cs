@@ -21,15 +21,18 @@ namespace ChapterMaster.Tests
         public void AddInTheDialogAtThePlayTimeAndWithCtrlI()
         {
             frmMaster master = OpenMaster(DataFile("book.m4a"));
-            using (Answer(EditChapter("00:00:02.5", "Added")))
+            using (Answer(EditChapter("00:00:02.5", "Added"), EditChapter("00:00:08", "Last")))
+            {
                 Key(master, Keys.Control | Keys.Add);
+                Key(master, Keys.Control | Keys.Add);
+            }
             SeekTo(master, 0.75);
             double now = PlayTime(master);
             using (Answer(EditChapter(null, "Now")))
                 Call(master, "butAddNow_Click", master, EventArgs.Empty);
             SeekTo(master, 0.5);
             Key(master, Keys.Control | Keys.I);
-            Assert.Equal(new[] { "00:00:00.0  Opening", "00:00:02.5  Added", "00:00:04.0  Middle", "00:00:06.0  .", "00:00:08.0  Ending" }, Chapters(master).Take(5));
+            Assert.Equal(new[] { "00:00:00.0  Opening", "00:00:02.5  Added", "00:00:04.0  Middle", "00:00:06.0  .", "00:00:08.0  Last" }, Chapters(master).Take(5));
             Assert.Equal(now, Get<AACfile>(master, "AAC").GetChapters().Single(c => c.Text == "Now").StartTime.TotalSeconds, 2);
             Assert.Equal(6, Get<System.Collections.Generic.List<TimeMark>>(master, "MarkList").Count);
             Assert.True(Get<AACfile>(master, "AAC").NeedsSave);
@@ -106,8 +109,7 @@ namespace ChapterMaster.Tests
             Assert.Equal(new[] { "00:00:00.0  Start", "00:00:30.0  - Part 01", "00:01:00.0  - Part 02", "00:01:30.0  - Part 03", "00:02:00.0  - Part 04" }, Chapters(master));
             Get<NumericUpDown>(master, "nudInterval").Value = 0.25m;
             Call(master, "butAddRegular_Click", master, EventArgs.Empty);
-            Assert.Equal(new[] { "00:00:00.0  Start", "00:00:15.0  Part 02", "00:00:30.0  - Part 01", "00:00:45.0  Part 04", "00:01:00.0  - Part 02",
-                "00:01:15.0  Part 06", "00:01:30.0  - Part 03", "00:01:45.0  Part 08", "00:02:00.0  - Part 04" }, Chapters(master));
+            Assert.Equal(Enumerable.Range(1, 9).Select(i => TimeSpan.FromSeconds(15 * (i - 1)).ToString(@"hh\:mm\:ss") + ".0  Part 0" + i), Chapters(master));
         }
 
         [Fact]

@@ -64,12 +64,13 @@ namespace ChapterMaster.Tests
             new System.Drawing.Bitmap(70, 20).Save(DataFile("cover.png"));
             File.WriteAllLines(DataFile("times.txt"), new[] {
                 "// Cover artwork | " + DataFile("cover.png"),
+                "00:00:00 Prologue",
                 "00:00:02.5 Two and a half | " + DataFile("pic.png"),
                 "00:00:05,5\tComma time",
                 "not a time" });
             using (Answer(ChooseFiles(DataFile("times.txt"))))
                 Call(master, "mnuImportTimes_Click", master, EventArgs.Empty);
-            Assert.Equal(new[] { "00:00:00.0  Start", "00:00:02.5  Two and a half", "00:00:05.5  Comma time" }, Chapters(master));
+            Assert.Equal(new[] { "00:00:00.0  Prologue", "00:00:02.5  Two and a half", "00:00:05.5  Comma time" }, Chapters(master));
             AACfile aac = Get<AACfile>(master, "AAC");
             Assert.Equal(DataFile("pic.png"), aac.GetChapter(TimeSpan.FromSeconds(2.5)).ImagePath);
             Assert.Equal(new System.Drawing.Size(70, 20), aac.GetArtwork().Size);
@@ -77,7 +78,7 @@ namespace ChapterMaster.Tests
             File.WriteAllText(DataFile("times.cue"), "TITLE \"Book\"\nFILE \"plain.m4b\"\n  TRACK 01 AUDIO\n    TITLE \"First\"\n    INDEX 01 00:00:00\n" +
                 "  TRACK 02 AUDIO\n    TITLE \"Second\"\n    INDEX 01 00:03:45\n  TRACK 03 AUDIO\n    TITLE \"Third\"\n    INDEX 01 00:07:00\n");
             Drop(master, DataFile("times.cue"));
-            Assert.Equal(new[] { "00:00:00.0  Start", "00:00:02.5  Two and a half", "00:00:03.6  Second", "00:00:05.5  Comma time", "00:00:07.0  Third" }, Chapters(master));
+            Assert.Equal(new[] { "00:00:00.0  Prologue", "00:00:02.5  Two and a half", "00:00:03.6  Second", "00:00:05.5  Comma time", "00:00:07.0  Third" }, Chapters(master));
         }
 
         [Fact]
@@ -105,7 +106,7 @@ namespace ChapterMaster.Tests
             {
                 master = OpenMaster(DataFile("plain.m4a"));
                 Drop(master, DataFile("out/" + export));
-                Assert.Equal(new[] { "00:00:00.0  Start", "00:00:04.0  Middle", "00:00:08.0  Ending" }, Chapters(master));
+                Assert.Equal(new[] { export == "times.cue" ? "00:00:00.0  Start" : "00:00:00.0  Opening", "00:00:04.0  Middle", "00:00:08.0  Ending" }, Chapters(master));
                 Assert.Equal(export == "images.txt" ? DataFile("out/pic.png") : "", Get<AACfile>(master, "AAC").GetChapter(TimeSpan.FromSeconds(4)).ImagePath);
             }
         }

@@ -255,12 +255,20 @@ namespace AAClib
         }
 
         /// <summary>
-        /// Refuses, changing nothing, a time that already has a stop or lies past the end.
+        /// Refuses, changing nothing, a time past the end. A stop already at that time takes the
+        /// new title and keeps its picture; false, since no stop was added.
         /// </summary>
         public bool AddChapterStop(TimeSpan time, string text)
         {
             long units = TimeSpanToTextUnits(time);
-            if (GetChapter(units) != null || time > GetMovieDurationAsTimeSpan()) return false;
+            if (time > GetMovieDurationAsTimeSpan()) return false;
+            ChapterInfo taken = GetChapter(units);
+            if (taken != null)
+            {
+                taken.Text = text ?? "";
+                NeedsSave = true;
+                return false;
+            }
             var chap = new ChapterInfo(myAudio.TimeScale) { StartTimeInUnits = units, Text = text ?? "" };
             Insert(chap);
             NeedsSave = true;
