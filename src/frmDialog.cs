@@ -70,6 +70,17 @@ namespace ChapterMaster
             return button;
         }
 
+        /// <summary>
+        /// Mono makes a message box shown from the dialog the dialog's own form and leaves it to
+        /// the finalizer, which then lays out the dialog off the UI thread and fails; closing lets
+        /// go of them here.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            foreach (Form owned in this.OwnedForms) owned.Dispose();
+            base.OnFormClosed(e);
+        }
+
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);

@@ -520,6 +520,12 @@ namespace ChapterMaster {
 			this.labTitle.Text = "";
 			this.Text = "Chapter Master";
 			this.ClearAll();
+			// ClearAll gave the old book a Start mark; the new book makes its own.
+			foreach (TimeMark m in this.MarkList) {
+				this.Controls.Remove(m.MarkLabel);
+			}
+			this.MarkList.Clear();
+			this.ReloadListBox();
 			if (this.AAC != null) {
 				this.AAC.Dispose();
 				this.AAC = null;
@@ -892,6 +898,7 @@ namespace ChapterMaster {
 				} else {
 					DialogResult dr = MessageBox.Show("You are trying to save with the same file name and location as the original.\r\n\r\nDo you want to rename the original file?", "Same file chosen", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 					if (dr == DialogResult.Yes) {
+						this.AAC.DestPath = this.AAC.SourcePath;
 						this.DoSaveRenameOriginal("~");
 					}
 					return;

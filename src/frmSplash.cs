@@ -22,7 +22,9 @@ namespace ChapterMaster
                 licence = "Your trial period is over. Please purchase a licence to go on using Chapter Master.";
             else
                 licence = "Trial version: " + Registration.TrialDaysLeft() + " days left";
-            this.AddLabel("labLicence", licence, 17, 75).MaximumSize = new System.Drawing.Size(390, 0);
+            Label labLicence = this.AddLabel("labLicence", licence, 17, 75);
+            labLicence.AutoSize = false;
+            labLicence.Size = new System.Drawing.Size(390, 40);
             this.timerClose.Tick += (s, e) => this.Close();
             this.Click += (s, e) => this.Close();
             foreach (Control c in this.Controls) c.Click += (s, e) => this.Close();

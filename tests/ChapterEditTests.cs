@@ -39,19 +39,27 @@ namespace ChapterMaster.Tests
         }
 
         [Fact]
-        public void EditChapterRefusesATimeThatDoesNotParse()
+        public void EditChapterRefusesATimeThatDoesNotParseAndWorkGoesOn()
         {
             frmMaster master = OpenMaster(DataFile("book.m4a"));
-            Select(master, 1);
-            using (Answer(f =>
+            // Work goes on; the dialogs and their message boxes are left to the finalizer, as the
+            // program leaves them, which ran a few rounds at most before it failed.
+            for (int round = 0; round < 5; round++)
             {
-                Find(f, "txtTime").Text = "00:75:00";
-                Click(f, "OK");
-                Assert.True(f.Visible);
-                EditChapter("00:00:03", "Fixed")(f);
-            }, Press("OK")))
-                Call(master, "butEdit_Click", master, EventArgs.Empty);
-            Assert.Equal("00:00:03.0  Fixed", Chapters(master)[1]);
+                Select(master, 1);
+                using (Answer(f =>
+                {
+                    Find(f, "txtTime").Text = "00:75:00";
+                    Click(f, "OK");
+                    Assert.True(f.Visible);
+                    Click(f, "Cancel");
+                }, Press("OK")))
+                    Call(master, "butEdit_Click", master, EventArgs.Empty);
+                Assert.Equal("00:00:04.0  Middle", Chapters(master)[1]);
+                Drop(master, DataFile("book.m4a"));
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+            }
         }
 
         [Fact]

@@ -26,6 +26,13 @@ namespace ChapterMaster.Tests
             using (var shown = new System.Drawing.Bitmap(Get<PictureBox>(master, "picChapPic").Image))
                 Assert.Equal(System.Drawing.Color.Red.ToArgb() & 0xF00000, shown.GetPixel(shown.Width / 2, shown.Height / 2).ToArgb() & 0xF00000);
             Assert.Equal(DataFile("book.m4b"), Get<AACfile>(master, "AAC").DestPath);
+
+            // A book without chapters opened next gets a Start chapter of its own.
+            Drop(master, DataFile("plain.m4a"));
+            Assert.Equal(new[] { "00:00:00.0  Start" }, Chapters(master));
+            Assert.Equal("Start", Get<AACfile>(master, "AAC").GetChapters().Single().Text);
+            Assert.Same(Get<AACfile>(master, "AAC").GetChapters().Single(), marks.Single().Chapter);
+            Assert.True(master.Controls.Contains(marks.Single().MarkLabel));
         }
     
         [Fact]
@@ -35,6 +42,14 @@ namespace ChapterMaster.Tests
             Globals.MyOptions.SaveOption = Options.SaveOptions.PromptForNew;
             SeekTo(master, 0.5);
             Call(master, "frm_KeyDown", master, new KeyEventArgs(Keys.Control | Keys.I));
+            // The same name chosen, and the original renamed.
+            using (Answer(ChooseFiles(DataFile("book.m4a")), Press("OK"), Press("Yes")))
+                Call(master, "picSave_Click", master, EventArgs.Empty);
+            var backup = new AACfile();
+            backup.ReadFile(DataFile("~book.m4a"));
+            Assert.Equal(3, backup.GetChapters().Count);
+            backup.ReadFile(DataFile("book.m4a"));
+            Assert.Equal(4, backup.GetChapters().Count);
             using (Answer(ChooseFiles(DataFile("copy.m4b"))))
                 Call(master, "picSave_Click", master, EventArgs.Empty);
             Assert.False(Get<AACfile>(master, "AAC").NeedsSave);
@@ -50,8 +65,7 @@ namespace ChapterMaster.Tests
                 Drop(master, DataFile("copy.m4b"));
             }
             Assert.Equal(6, Chapters(master).Count);
-            Assert.Equal(new[] { "~copy.m4b" }, Directory.GetFiles(Dir, "~*").Select(Path.GetFileName));
-            var backup = new AACfile();
+            Assert.Equal(new[] { "~book.m4a", "~copy.m4b" }, Directory.GetFiles(Dir, "~*").Select(Path.GetFileName).OrderBy(n => n));
             backup.ReadFile(DataFile("~copy.m4b"));
             Assert.Equal(5, backup.GetChapters().Count);
         }

@@ -155,7 +155,8 @@ namespace ChapterMaster.Tests
             public void Dispose()
             {
                 timer.Dispose();
-                foreach (Form f in seen) if (!f.Visible && f.GetType().Assembly == typeof(frmMaster).Assembly) f.Dispose();
+                // The dialogs are left to the finalizer, as the program leaves them.
+                seen.Clear();
                 if (error != null) throw new Exception("An answer failed: " + error.Message, error);
                 Assert.True(queue.Count == 0, queue.Count + " dialogs did not show; seen: " + string.Join(" | ", Seen));
             }

@@ -126,13 +126,24 @@ namespace ChapterMaster.Tests
             Assert.True(Registration.IsExhausted());
 
             string splash = null;
+            bool whole = false;
             var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) => splash = splash ?? Application.OpenForms.OfType<frmSplash>().Select(Text).FirstOrDefault();
+            timer.Tick += (s, e) =>
+            {
+                frmSplash f = Application.OpenForms.OfType<frmSplash>().FirstOrDefault();
+                if (splash != null || f == null) return;
+                splash = Text(f);
+                // The licence text wraps within the window and is read whole.
+                Control lab = Find(f, "labLicence");
+                whole = lab.Right <= f.ClientSize.Width && lab.Bottom <= f.ClientSize.Height &&
+                    TextRenderer.MeasureText(lab.Text, lab.Font, new System.Drawing.Size(lab.Width, 0), TextFormatFlags.WordBreak).Height <= lab.Height;
+            };
             timer.Start();
             typeof(frmMaster).Assembly.GetType("ChapterMaster.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic)
                 .Invoke(null, new object[] { new string[0] });
             timer.Dispose();
             Assert.Contains("trial period is over", splash);
+            Assert.True(whole);
             Assert.Empty(Application.OpenForms.OfType<frmMaster>());
         }
 
