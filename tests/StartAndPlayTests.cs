@@ -45,6 +45,10 @@ namespace ChapterMaster.Tests
             Assert.InRange(paused, 0.3, 2);
             Pump(200);
             Assert.Equal(paused, player.controls.currentPosition);
+            // The picture buttons keep the size they can be seen and clicked at, with the small
+            // images that replace theirs on play and pause.
+            foreach (string name in new[] { "picPlay", "picPause", "picFastForward", "picFastBackward", "picPrevChap", "picNextChap", "picPlus", "picMinus", "picXClose", "picMinimize" })
+                Assert.Equal(new System.Drawing.Size(20, 20), Get<PictureBox>(master, name).Size);
 
             var timeline = Get<ContinuousBar>(master, "progTimeline");
             Call(master, "progTimeline_MouseClick", timeline, new MouseEventArgs(MouseButtons.Left, 1, timeline.Width / 2, 5, 0));
