@@ -1153,11 +1153,9 @@ namespace ChapterMaster {
 				this.MarkList.Add(mark);
 				this.Controls.Add(mark.MarkLabel);
 				this.MarkList.Sort();
-				this.ReloadListBox();
-			} else {
-				// A stop already at that time took the new title.
-				this.ReloadListBox();
 			}
+			// Reloaded either way: a stop already at that time took the new title.
+			this.ReloadListBox();
 		}
 
 		private void picMinus_Click(object sender, EventArgs e)
