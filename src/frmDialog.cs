@@ -97,7 +97,7 @@ namespace ChapterMaster
             {
                 // With no title bar, a hit on the form's own surface counts as the caption, so the
                 // window drags from anywhere; child controls still take their clicks.
-                Point p = this.PointToClient(new Point(m.LParam.ToInt32()));
+                Point p = this.PointToClient(new Point((int)m.LParam.ToInt64()));
                 if (this.ClientRectangle.Contains(p))
                 {
                     m.Result = (IntPtr)HTCAPTION;

@@ -654,8 +654,9 @@ namespace ChapterMaster
             if (m.Msg == WM_NCHITTEST)
             {
                 // LParam packs the screen x and y into its low and high words, and the Point(int)
-                // constructor splits them the same way.
-                var pos = this.PointToClient(new System.Drawing.Point(m.LParam.ToInt32()));
+                // constructor splits them the same way. Only its low 32 bits are taken, since in a
+                // 64-bit process the whole value need not fit an int.
+                var pos = this.PointToClient(new System.Drawing.Point((int)m.LParam.ToInt64()));
                 if (this.ClientRectangle.Contains(pos))
                 {
                     m.Result = new System.IntPtr(HTCAPTION);

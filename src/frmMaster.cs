@@ -215,7 +215,7 @@ namespace ChapterMaster {
 			if (m.Msg == WM_NCHITTEST) {
 				// LParam packs the screen cursor position as two 16-bit halves. Point(int) splits
 				// them into x and y.
-				Point clientPos = this.PointToClient(new Point(m.LParam.ToInt32()));
+				Point clientPos = this.PointToClient(new Point((int)m.LParam.ToInt64()));
 				// The form has no border. Answering HTCAPTION for any point in the client area
 				// lets the user drag the window from anywhere. Child controls get their own
 				// hit-tests, so they still take clicks.

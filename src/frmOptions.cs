@@ -266,7 +266,7 @@ namespace ChapterMaster
             if (m.Msg == WM_NCHITTEST)
             {
                 //see if the mouse is within the form's client rectangle.   
-                Point clientLocation = this.PointToClient(new Point(m.LParam.ToInt32()));
+                Point clientLocation = this.PointToClient(new Point((int)m.LParam.ToInt64()));
                 if (this.ClientRectangle.Contains(clientLocation))
                 {
                     //return HTCAPTION to the OS, which will allow 

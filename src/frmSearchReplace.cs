@@ -28,8 +28,10 @@ namespace ChapterMaster {
         }
         protected override void WndProc(ref Message m) {
             if (m.Msg == WM_NCHITTEST) {
-                // LParam packs screen coordinates, x in the low word and y in the high word.
-                Point p = this.PointToClient(new Point(m.LParam.ToInt32()));
+                // LParam packs screen coordinates, x in the low word and y in the high word. Its
+                // low 32 bits are taken as they are, since in a 64-bit process the whole value
+                // need not fit an int.
+                Point p = this.PointToClient(new Point((int)m.LParam.ToInt64()));
                 // With no border there is no title bar, so hits on the form's own surface are
                 // reported as caption and Windows drags the window. Child controls get their own
                 // hit tests and still take clicks.
