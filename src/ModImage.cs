@@ -87,8 +87,8 @@ namespace ChapterMaster
                 {
                     try
                     {
+                        // A missing file gives null, with LoadFinal's message in LastError.
                         LoadFinal();
-                        myLastError = "";
                         return myFinalBitmap;
                     }
                     catch (Exception exc)
@@ -204,8 +204,8 @@ namespace ChapterMaster
                 {
                     try
                     {
+                        // A missing file gives null, with LoadSource's message in LastError.
                         LoadSource();
-                        myLastError = "";
                         return mySourceBitmap;
                     }
                     catch (Exception exc)
@@ -320,7 +320,11 @@ namespace ChapterMaster
         {
             if (File.Exists(myFinalImagePath))
             {
-                myFinalBitmap = Image.FromFile(myFinalImagePath);
+                // A copy is kept, so the file is not held open and the next save can replace it.
+                using (Image onDisk = Image.FromFile(myFinalImagePath))
+                {
+                    myFinalBitmap = new Bitmap(onDisk);
+                }
             }
             else
             {

@@ -44,6 +44,13 @@ namespace ChapterMaster
         private Font myCurrentFont = new Font("Times New Roman", 18, FontStyle.Bold);
         private Color myCurrentFontColor = Color.White;
 
+        // What the image held when the dialog opened, put back on Cancel.
+        private string myOriginalText;
+        private Font myOriginalFont;
+        private Color myOriginalColor;
+        private Globals.TextPositions myOriginalPosition;
+        private Image myOriginalFinal;
+
         public frmImageImport()
         {
             InitializeComponent();            
@@ -352,6 +359,7 @@ namespace ChapterMaster
             this.butCancel.TabIndex = 29;
             this.butCancel.Text = "Cancel";
             this.butCancel.UseVisualStyleBackColor = false;
+            this.butCancel.Click += new System.EventHandler(this.butCancel_Click);
             // 
             // chkSuperimpose
             // 
@@ -479,6 +487,11 @@ namespace ChapterMaster
             InitializeComponent();
 
             ModifiedImage = modImage;
+            myOriginalText = modImage.SuperText;
+            myOriginalFont = modImage.SuperFont;
+            myOriginalColor = modImage.SuperColor;
+            myOriginalPosition = modImage.SuperPosition;
+            myOriginalFinal = modImage.FinalBitmap;
             if (!string.IsNullOrEmpty(modImage.SuperText))
             {
                 txtTitle.Text = modImage.SuperText;
@@ -495,7 +508,7 @@ namespace ChapterMaster
 
         /// <summary>
         /// The pad colour goes into the global options, so it carries over to later imports. The
-        /// sample is then rebuilt with it.
+        /// sample is then rebuilt with it, and the title drawn again while superimposing is on.
         /// </summary>
         private void labPadColor_Click(object sender, EventArgs e)
         {
@@ -503,6 +516,10 @@ namespace ChapterMaster
             labPadColor.BackColor = dlgColor.Color;
             Globals.MyOptions.PadColor = dlgColor.Color;
             ShowNoTextSample();
+            if (chkSuperimpose.Checked)
+            {
+                ApplyText(txtTitle.Text, myCurrentFont, myCurrentFontColor, Color.Black);
+            }
         }
 
         private void frmImageImport_Load(object sender, EventArgs e)
@@ -632,6 +649,20 @@ namespace ChapterMaster
             // continue processing
 
             DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// The previews have changed the caller's image and its final file, so Cancel puts back
+        /// the title and the picture it held when the dialog opened.
+        /// </summary>
+        private void butCancel_Click(object sender, EventArgs e)
+        {
+            myModImage.SuperText = myOriginalText;
+            myModImage.SuperFont = myOriginalFont;
+            myModImage.SuperColor = myOriginalColor;
+            myModImage.SuperPosition = myOriginalPosition;
+            myModImage.FinalBitmap = myOriginalFinal;
+            myModImage.SaveFinal();
         }
 
         private void butOK_MouseEnter(object sender, EventArgs e)
@@ -934,6 +965,9 @@ namespace ChapterMaster
                 graphics.DrawString(drawString, drawFont, drawBrush, rect, format);
 
                 graphics.Dispose();
+                drawBrush.Dispose();
+                shadowBrush.Dispose();
+                format.Dispose();
                 picExample.Image = ImageTools.FixedSize(image, picExample.Size.Width, picExample.Size.Height, Color.Black);
                 if (!ModifiedImage.SaveFinal())
                 {

@@ -68,6 +68,18 @@ namespace ChapterMaster.Tests
             Select(master, 2);
             Assert.Equal(Color.Blue.ToArgb(), Shown(master).ToArgb());
 
+            // Cancel leaves the chapter's picture as it was, though the dialog drew a title on it.
+            Select(master, 1);
+            string picture = aac.GetChapters()[1].ImagePath;
+            byte[] chosen = File.ReadAllBytes(picture);
+            using (Answer(f =>
+            {
+                ((CheckBox)Find(f, "chkSuperimpose")).Checked = true;
+                Click(f, "Cancel");
+            }))
+                Call(master, "butEditPic_Click", master, EventArgs.Empty);
+            Assert.Equal(chosen, File.ReadAllBytes(picture));
+
             Select(master, 1);
             Call(master, "butClearPic_Click", master, EventArgs.Empty);
             Assert.Equal("", aac.GetChapters()[1].ImagePath);
