@@ -370,12 +370,12 @@ namespace ChapterMaster
             return path;
         }
         /// <summary>
-        /// Deletes every file in the folder with an image extension, not only those made by
-        /// GetNextFilepath.
+        /// Deletes every file in the app-data folder with an image extension, not only those made
+        /// by GetNextFilepath. Without that folder nothing is deleted, not even in My Documents.
         /// </summary>
         public static void CleanOutTempImages()
         {
-            string path = GetOrCreateAppDataFolder();
+            string path = Globals.GetAppDataPath();
             if (Directory.Exists(path))
             {
                 string[] filenames = Directory.GetFiles(path);
@@ -386,7 +386,7 @@ namespace ChapterMaster
                     try
                     {
                         string ext = "." + Globals.ExtractExtension(s);
-                        if (".jpg.gif.png.tif.bmp".IndexOf(ext) >= 0) File.Delete(s);
+                        if (Array.IndexOf(new string[] { ".jpg", ".gif", ".png", ".tif", ".bmp" }, ext) >= 0) File.Delete(s);
                     }
                     catch { };
                 }

@@ -1310,9 +1310,9 @@ namespace ChapterMaster {
 
 		private bool IsImageFile(string filename) {
 			string ext = "." + Globals.ExtractExtension(filename);
-			// The extension, with a leading dot, is looked up in one joined string. For example,
-			// ".png" is found and ".tif" is not.
-			if (".png.jpg.jpeg.gif.bmp".IndexOf(ext) == -1) {
+			// The extension, with a leading dot, is looked up among the whole ones. For example,
+			// ".png" is found and ".tif", ".pn" and a missing one are not.
+			if (Array.IndexOf(new string[] { ".png", ".jpg", ".jpeg", ".gif", ".bmp" }, ext) == -1) {
 				MessageBox.Show("Invalid graphic file:" + Globals.ExtractFilename(filename), "Error");
 				return false;
 			}

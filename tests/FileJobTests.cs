@@ -13,8 +13,14 @@ namespace ChapterMaster.Tests
         public void OpenButtonShowsChaptersMarksEndTimeCoverAndTitle()
         {
             frmMaster master = OpenMaster();
+            // Opening clears the pictures out of the app-data folder, and no other files.
+            string appData = Globals.GetAppDataPath();
+            Directory.CreateDirectory(appData);
+            File.WriteAllText(Path.Combine(appData, "notes"), "");
+            File.WriteAllText(Path.Combine(appData, "temp00001.png"), "");
             using (Answer(ChooseFiles(DataFile("book.m4a"))))
                 Call(master, "butOpen_Click", master, EventArgs.Empty);
+            Assert.Equal(new[] { "notes" }, Directory.GetFiles(appData).Select(Path.GetFileName).Where(n => n != "Trial.txt"));
             Assert.Equal(new[] { "00:00:00.0  Opening", "00:00:04.0  Middle", "00:00:08.0  Ending" }, Chapters(master));
             var marks = Get<System.Collections.Generic.List<TimeMark>>(master, "MarkList");
             var timeline = Get<ContinuousBar>(master, "progTimeline");
@@ -27,8 +33,15 @@ namespace ChapterMaster.Tests
                 Assert.Equal(System.Drawing.Color.Red.ToArgb() & 0xF00000, shown.GetPixel(shown.Width / 2, shown.Height / 2).ToArgb() & 0xF00000);
             Assert.Equal(DataFile("book.m4b"), Get<AACfile>(master, "AAC").DestPath);
 
-            // A book without chapters opened next gets a Start chapter of its own.
+            // A book without chapters opened next gets a Start chapter of its own. With no
+            // app-data folder to be had, the pictures in My Documents are left alone.
+            Directory.Delete(appData, true);
+            File.WriteAllText(appData, "");
+            string mine = Path.Combine(Globals.MyDocuments(), "mine.png");
+            File.WriteAllText(mine, "");
             Drop(master, DataFile("plain.m4a"));
+            Assert.True(File.Exists(mine));
+            File.Delete(mine);
             Assert.Equal(new[] { "00:00:00.0  Start" }, Chapters(master));
             Assert.Equal("Start", Get<AACfile>(master, "AAC").GetChapters().Single().Text);
             Assert.Same(Get<AACfile>(master, "AAC").GetChapters().Single(), marks.Single().Chapter);

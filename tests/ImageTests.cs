@@ -31,6 +31,14 @@ namespace ChapterMaster.Tests
         {
             frmMaster master = OpenMaster(DataFile("plain.m4a"));
             Get<RadioButton>(master, "radCoverArt").Checked = true;
+            // A file without an image extension is refused before it is read.
+            File.WriteAllText(DataFile("cover"), "not a picture");
+            using (Answer(ChooseFiles(DataFile("cover")), f =>
+            {
+                Assert.Equal("Invalid graphic file:cover", Text(f));
+                Click(f, "OK");
+            }))
+                Call(master, "butChangePic_Click", master, EventArgs.Empty);
             using (Answer(ChooseFiles(Picture("cover.png", 100, 80, Color.Green)), Press("OK"), Press("Yes"), f =>
             {
                 Find(f, "txtBookTitle").Text = "Green Book";
