@@ -249,6 +249,9 @@ namespace ChapterMaster {
 				drawString = workString;
 				graphics.DrawString(drawString, drawFont, drawBrush, drawPoint, drawFormat);
 				graphics.Dispose();
+				drawFormat.Dispose();
+				drawBrush.Dispose();
+				drawFont.Dispose();
 			}
 		}
 
@@ -1087,7 +1090,9 @@ namespace ChapterMaster {
 					if (this.radChapterArt.Checked) {
 						if (!string.IsNullOrEmpty(ci.ImagePath)) {
 							if (System.IO.File.Exists(ci.ImagePath)) {
-								this.ShowExampleImage(Image.FromFile(ci.ImagePath));
+								using (Image image = Image.FromFile(ci.ImagePath)) {
+									this.ShowExampleImage(image);
+								}
 							} else {
 								this.ShowExampleImage(this.imgsLarge.Images[0]);
 							}
@@ -1107,7 +1112,9 @@ namespace ChapterMaster {
 								}
 							}
 							if (found) {
-								this.ShowExampleImage(Image.FromFile(foundpath));
+								using (Image image = Image.FromFile(foundpath)) {
+									this.ShowExampleImage(image);
+								}
 							} else {
 								this.ShowExampleImage(this.imgsLarge.Images[0]);
 							}
@@ -1429,7 +1436,7 @@ namespace ChapterMaster {
 			double CurrPos = this.player.controls.currentPosition;
 			// The timeline is set as a whole percentage from 0 to 100, so a one-hour book moves it
 			// one step every 36 seconds.
-			this.progTimeline.Value = (int)(100 * (CurrPos / this.DurationInSecs));
+			this.progTimeline.Value = this.CurrentPositionAsPercentage();
 			this.SetCurrentTime(CurrPos);
 		}
 
@@ -1872,6 +1879,8 @@ namespace ChapterMaster {
 			this.BackgroundImage = Properties.Resources.ChapterMaster_Background2;
 			// AAC is cleared after ClearAll, so the main form holds no file while the batch window
 			// runs.
+			if (this.AAC != null)
+				this.AAC.Dispose();
 			this.AAC = null;
 			frmBatch f = new frmBatch();
 			f.SetFiles(files);

@@ -74,6 +74,13 @@ namespace ChapterMaster.Tests
             Assert.True(forwarded > 4.01, "fast forward moved to " + forwarded);
             Pump(300);
             Assert.Equal(forwarded, player.controls.currentPosition);
+
+            // A player that reports a position a little past the book's length leaves the
+            // timeline full.
+            player.controls.currentPosition = 12;
+            typeof(frmMaster).GetField("DurationInSecs", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(master, 11.8);
+            Call(master, "timer1_Tick", master, EventArgs.Empty);
+            Assert.Equal(100, timeline.Value);
         }
     }
 }
