@@ -497,7 +497,11 @@ namespace ChapterMaster
                 txtTitle.Text = modImage.SuperText;
             }
 
-            myCurrentFontColor = modImage.SuperColor;
+            // With no stored colour, the white default stays in use.
+            if (!modImage.SuperColor.IsEmpty)
+            {
+                myCurrentFontColor = modImage.SuperColor;
+            }
 
             // With no stored font, the Times New Roman 18 bold default stays in use.
             if (modImage.SuperFont != null)
