@@ -20,7 +20,7 @@ namespace ChapterMaster.Tests
             File.WriteAllText(Path.Combine(appData, "temp00001.png"), "");
             using (Answer(ChooseFiles(DataFile("book.m4a"))))
                 Call(master, "butOpen_Click", master, EventArgs.Empty);
-            Assert.Equal(new[] { "notes" }, Directory.GetFiles(appData).Select(Path.GetFileName).Where(n => n != "Trial.txt"));
+            Assert.Equal(new[] { "notes" }, Directory.GetFiles(appData).Select(Path.GetFileName));
             Assert.Equal(new[] { "00:00:00.0  Opening", "00:00:04.0  Middle", "00:00:08.0  Ending" }, Chapters(master));
             var marks = Get<System.Collections.Generic.List<TimeMark>>(master, "MarkList");
             var timeline = Get<ContinuousBar>(master, "progTimeline");

@@ -116,8 +116,9 @@ namespace ChapterMaster.Tests
             {
                 Assert.Equal(new Size(200, 200), cover.Size);
                 Assert.True(cover.GetPixel(5, 5).B > 200);
-                Assert.Contains(Enumerable.Range(60, 80).Select(x => cover.GetPixel(x, 100)), c => c.B < 100);
-                Assert.Contains(Enumerable.Range(60, 80).Select(x => cover.GetPixel(x, 100)), c => c.R > 200);
+                Color[] title = Enumerable.Range(60, 80).Select(x => cover.GetPixel(x, 100)).ToArray();
+                Assert.Contains(title, c => c.B < 100);
+                Assert.Contains(title, c => c.R > 200);
             }
         }
     }
